@@ -4,6 +4,7 @@
 using System.Collections;
 using System.Globalization;
 using System.Reflection;
+using UnityEngine.Advertisements;
 
 namespace UnityEngine;
 
@@ -45,7 +46,6 @@ public class Component : Object {
   public Transform transform => gameObject.transform;
   public string tag => gameObject.tag;
   public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
-  public Component GetComponent(Type type) => gameObject.GetComponent(type);
 }
 
 public class MonoBehaviour : Component {
@@ -104,11 +104,8 @@ public class Mesh : Object {
   public int[] triangles { get => (int[])tris.Clone(); set => tris = value; }
 
   public void RecalculateBounds() {
-    min = max = verts[0];
-    foreach (var v in verts) {
-      min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
-      max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
-    }
+    min = new Vector3(verts.Min(v => v.x), verts.Min(v => v.y), verts.Min(v => v.z));
+    max = new Vector3(verts.Max(v => v.x), verts.Max(v => v.y), verts.Max(v => v.z));
   }
 }
 
@@ -311,8 +308,8 @@ public static class Engine {
     Screen.sleepTimeout = 0;
     SystemInfo.deviceModel = "";
     Application.quitRequested = false;
-    Advertisements.Advertisement.isInitialized = Advertisements.Advertisement.ready = true;
-    Advertisements.Advertisement.isShowing = false;
-    Advertisements.Advertisement.shown = 0;
+    Advertisement.isInitialized = Advertisement.ready = true;
+    Advertisement.isShowing = false;
+    Advertisement.shown = 0;
   }
 }
