@@ -88,8 +88,8 @@ public class MenuHandler : MonoBehaviour {
         return;
       }
 
-      m_isQuitMenuOpen = _show;
       SetSettingsMenu(false);
+      m_isQuitMenuOpen = _show;
       m_QuitMenu.SetActive(_show);
     }
 
@@ -98,8 +98,8 @@ public class MenuHandler : MonoBehaviour {
         return;
       }
 
-      m_isSettingsMenuOpen = _show;
       SetQuitMenu(false);
+      m_isSettingsMenuOpen = _show;
       m_SettingsMenu.SetActive(_show);
     }
 

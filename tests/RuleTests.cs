@@ -43,4 +43,16 @@ public class RuleTests {
     for (int i = 0; i < 21; i++) speed.decreaseSpeed();
     Assert.Equal(-2.0f, speed.currentSpeed);
   }
+
+  [Fact]
+  public void AssertReportsOnlyAFalseExpression() {
+    var log = new StringWriter();
+    var stderr = Console.Error;
+    Console.SetError(log);
+    DebugUtil.Assert(true, "fine");
+    DebugUtil.Assert(false, "one is not more than two");
+    DebugUtil.Assert(false);
+    Console.SetError(stderr);
+    Assert.Equal("Assertion failed: one is not more than two\nAssertion failed\n", log.ToString().Replace("\r", ""));
+  }
 }

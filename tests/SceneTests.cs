@@ -12,12 +12,15 @@ public class SceneTests {
     return scene;
   }
 
-  static string Press(Scene scene, string tag) {
+  static void Press(Scene scene, string tag) {
     var p = scene.buttons.Find(b => b.tag == tag).transform.position;
-    return scene.Run($"down {p.x} {p.z}");
+    scene.Run($"down {p.x} {p.z}");
   }
 
-  static string Tap(Scene scene, string tag) => Press(scene, tag) + scene.Run("up");
+  static void Tap(Scene scene, string tag) {
+    Press(scene, tag);
+    scene.Run("up");
+  }
 
   [Fact]
   public void SpiralsTurnByTheirRotationTimesSpeed() {
@@ -55,6 +58,16 @@ public class SceneTests {
     Assert.True(scene.settings.activeSelf);
     scene.Run("key Escape");
     Assert.False(scene.settings.activeSelf || scene.quit.activeSelf);
+  }
+
+  [Fact]
+  public void SettingsMenuOpenedOverTheQuitMenuWorks() {
+    var scene = Started();
+    scene.Run("key Escape");
+    scene.Run("key Menu");
+    Tap(scene, "SetUp");
+    Assert.True(scene.sets[1].activeSelf);
+    Assert.False(scene.quit.activeSelf);
   }
 
   [Fact]

@@ -231,6 +231,7 @@ public static class Application {
 
 public static class Debug {
   public static void Log(object message) => Console.WriteLine(message);
+  public static void LogError(object message) => Console.Error.WriteLine(message);
 }
 
 public static class Time {
