@@ -11,6 +11,7 @@ foreach (var b in scene.buttons) {
   var s = b.GetComponent<ScalableSprite>();
   Console.WriteLine($"{b.tag} covers x {p.x - s.m_width} to {p.x + s.m_width}, y {p.z - s.m_height} to {p.z + s.m_height}");
 }
+Console.WriteLine(scene.Run("wait 0.1"));
 for (string line; !Application.quitRequested && (line = Console.ReadLine()) != null;) {
   Console.WriteLine(scene.Run(line));
 }
