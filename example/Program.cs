@@ -20,8 +20,8 @@ if (Application.quitRequested) {
 }
 
 public class Scene {
-  public const float Step = 0.1f;
-  public const string Help = "commands: down X Y | up | key Escape|Menu | turn ORIENTATION | device MODEL | wait SECONDS | focus";
+  const float Step = 0.1f;
+  const string Help = "commands: down X Y | up | key Escape|Menu | turn ORIENTATION | device MODEL | wait SECONDS | focus";
   public readonly GameObject[] sets = new GameObject[3];
   public readonly Transform[] spirals = new Transform[3];
   public readonly List<GameObject> buttons = [];
