@@ -19,11 +19,12 @@ public class AdMaster : MonoBehaviour {
 		// once; after that an ad shows at most once per MinSecondsBetweenAds real seconds, counted
 		// from when it was shown.
 		if (Time.realtimeSinceStartup - lastAdShownTime >= MinSecondsBetweenAds) {
-			// Polls every half second until ads are ready; the interval is measured before this
-			// wait.
+			// Polls every half second until ads are ready; the interval is checked again after this
+			// wait, as another call may have shown an ad during it.
 			while (!Advertisement.isInitialized || !Advertisement.IsReady()) {
 				yield return new WaitForSeconds(0.5f);
 			}
+			if (Time.realtimeSinceStartup - lastAdShownTime < MinSecondsBetweenAds) yield break;
 
 			Advertisement.Show();
       lastAdShownTime = Time.realtimeSinceStartup;

@@ -96,7 +96,11 @@ public class SceneTests {
     scene.Run("focus");
     Assert.Equal(1, Advertisement.shown);
     scene.Run("wait 300");
+    Advertisement.ready = false;
     scene.Run("focus");
+    scene.Run("focus");
+    Advertisement.ready = true;
+    scene.Run("wait 0.5");
     Assert.Equal(2, Advertisement.shown);
   }
 
