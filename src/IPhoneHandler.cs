@@ -5,7 +5,7 @@ public class IPhoneHandler : MonoBehaviour {
   // Use this for initialization
   void Start () {
     // Keeps the screen awake while spirals run.
-    Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+    Screen.sleepTimeout = SleepTimeout.NeverSleep;
   }
 	
   // Update is called once per frame
