@@ -55,7 +55,7 @@ public class MenuHandler : MonoBehaviour {
               }
             } else if (m_isQuitMenuOpen){
               if (hit.collider.tag == "QuitYes"){
-                ExitNull();
+                QuitApp();
               } else if (hit.collider.tag == "QuitNo"){
                 SetQuitMenu(false);
               }
@@ -70,7 +70,7 @@ public class MenuHandler : MonoBehaviour {
             SetSettingsMenu(false);
           } else if(m_isQuitMenuOpen){
             // Escape with the quit menu already open quits.
-            ExitNull();
+            QuitApp();
           } else {
             AdMasterObject.ShowAd();
             SetQuitMenu(true);
@@ -123,7 +123,7 @@ public class MenuHandler : MonoBehaviour {
       spiralSets[m_currentSet].SetActive(true);
     }
 
-    void ExitNull() {
+    void QuitApp() {
       Application.Quit();
     }
 };
