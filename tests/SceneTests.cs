@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// Each job through the scene as the example builds it, driven by its commands.
+// Each feature through the scene as the example builds it, driven by its commands.
 public class SceneTests {
   // A scene after its first frame, with the ad shown at start closed.
   static Scene Started() {
